@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class BearingPreviewUpdater {
+    public Transform TargetObject;
+    public Transform PointOfViewTransform;
+    public GameObject Preview;
+    public LayerMask PreviewLayerMask;
+
+    /// <summary>
+    /// Shows the bearing preview on a block face within 8 units. The preview stays where it was
+    /// when the ray hits nothing.
+    /// </summary>
+    public void FixedUpdate () {
+        Vector3 forward = PointOfViewTransform.forward;
+        RaycastHit hit;
+        if (Physics.Raycast(PointOfViewTransform.position, forward, out hit, 8, PreviewLayerMask)) {
+            Block blockHit = hit.collider.transform.GetComponent<Block>();
+            if (blockHit != null) {
+                Vector3 snapPosition = hit.collider.transform.position;
+                // 0.5 × 0.5 moves it 0.25 off the block centre, onto the face of a 0.5 cube.
+                Vector3 finalPosition = snapPosition + hit.normal * 0.5f * 0.5f;
+                Quaternion finalRotation = Quaternion.LookRotation(hit.normal, blockHit.Root.transform.up);
+
+                Preview.transform.position = finalPosition;
+                Preview.transform.rotation = finalRotation;
+
+                if (blockHit.IsTherePlaceForNewBearing(Preview)) {
+
+                    Preview.SetActive(true);
+                    // TargetObject only changes when the preview is shown, so it can refer to an
+                    // earlier target.
+                    TargetObject = hit.collider.transform;
+                }
+                else {
+                    Preview.SetActive(false);
+                }
+            }
+            else {
+                Preview.SetActive(false);
+            }
+        }
+    }
+}
