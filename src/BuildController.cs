@@ -27,8 +27,8 @@ public class BuildController : MonoBehaviour {
     public GameObject EngineSetupButton;
     public EngineSetupPopup EngineSetupPopup;
 
-    internal GameObject JetEngineSetupButton;
-    internal JetEngineSetupPopup JetEngineSetupPopup;
+    public GameObject JetEngineSetupButton;
+    public JetEngineSetupPopup JetEngineSetupPopup;
     
     public GameObject EnterVehicleButton;
 

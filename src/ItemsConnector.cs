@@ -80,11 +80,18 @@ public class ItemsConnector {
         }] (conA, conB);
     }
 
+    /// <summary>
+    /// Either order finds the pair's handler, as a part being deleted starts from its own end.
+    /// </summary>
     public void Disconnect(Connection conA, Connection conB) {
-        DisconnectHandlers[new ConnectionTypeCombination {
+        ConnectionTypeCombination key = new ConnectionTypeCombination {
             conAType = conA.Type,
                 conBType = conB.Type
-        }] (conA, conB);
+        };
+        if (!DisconnectHandlers.ContainsKey(key)) {
+            key = new ConnectionTypeCombination { conAType = conB.Type, conBType = conA.Type };
+        }
+        DisconnectHandlers[key] (conA, conB);
     }
 
     /// <summary>

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// A wire's other end and its line.
+/// </summary>
+public class ConnectionLinerendererCombination {
+    public Connection Connection;
+    public LineRenderer LineRenderer;
+
+    public ConnectionLinerendererCombination(Connection connection, LineRenderer lineRenderer) {
+        Connection = connection;
+        LineRenderer = lineRenderer;
+    }
+}

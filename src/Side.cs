@@ -1,0 +1,8 @@
+public enum Side {
+    Forward,
+    Back,
+    Up,
+    Bottom,
+    Left,
+    Right
+}

@@ -1,0 +1,7 @@
+// Stands in for TouchControlsKit: the moments of a touch action.
+namespace TouchControlsKit {
+    public enum EActionEvent {
+        Down,
+        Press
+    }
+}
