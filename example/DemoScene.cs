@@ -229,7 +229,7 @@ public static class DemoScene {
         var slots = new List<GameObject>();
         for (int i = 0; i < 5; i++) {
             int index = i;
-            Button slot = MakeButton(name + " " + (i + 1), parent, () => onClick(index));
+            Button slot = MakeButton(name + (i + 1), parent, () => onClick(index));
             slot.transform.localPosition = new Vector3((i - 2) * 100, 0, 0);
             slot.gameObject.AddComponent<Image>();
             slots.Add(slot.gameObject);

@@ -8,8 +8,8 @@ public class StartTests : GameTest {
         foreach (ToolType type in Enum.GetValues<ToolType>()) {
             Assert.True(Build.ToolsControls.ContainsKey(type), type.ToString());
         }
-        Assert.Equal("blank Block", One<Image>("Slot 1").sprite.name);
-        Assert.Null(One<Image>("Slot 5").sprite);
+        Assert.Equal("blank Block", One<Image>("Slot1").sprite.name);
+        Assert.Null(One<Image>("Slot5").sprite);
         Assert.Equal(ToolType.Block, Build.SelectedTool);
     }
 }
