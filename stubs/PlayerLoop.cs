@@ -33,7 +33,7 @@ namespace UnityEngine {
                     }
                 }
             }
-            Time.time += Time.deltaTime;
+            Time.elapsed += 0.02;
             foreach (Object obj in ToDestroy.ToArray()) {
                 Remove(obj);
             }
