@@ -2,7 +2,6 @@
 namespace UnityEngine {
     public enum ConfigurableJointMotion {
         Locked,
-        Limited,
         Free
     }
 }

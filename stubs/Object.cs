@@ -38,10 +38,6 @@ namespace UnityEngine {
             return base.GetHashCode();
         }
 
-        public override string ToString() {
-            return name;
-        }
-
         /// <summary>
         /// The objects of the scene that are or carry a T, inactive ones too when asked for.
         /// </summary>

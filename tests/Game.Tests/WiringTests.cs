@@ -30,7 +30,10 @@ public class WiringTests : GameTest {
         Assert.True(RigBlock.BackBearing.GetComponentInChildren<Bearing>().IsControlledBySeat);
         Assert.Equal(Consts.ControlledBySeatDrive, RigBlock.BackBearingJoint.angularYZDrive);
         Assert.True(One<JetEngine>("JetEngine(Clone)").IsInputConnected);
-        Assert.Equal(Consts.EngineLineColor, engine.GetComponentInChildren<Connection>().OutgoingConnections[0].LineRenderer.material.color);
+        LineRenderer line = engine.GetComponentInChildren<Connection>().OutgoingConnections[0].LineRenderer;
+        Assert.Equal(Consts.EngineLineColor, line.material.color);
+        Assert.True(line.GetPosition(0) == engine.GetComponentInChildren<Connection>().transform.position);
+        Assert.True(line.GetPosition(1) == LeftBearing.transform.parent.GetComponentInChildren<Connection>().transform.position);
         Connection seat = One<DriverSeat>("DriverSeat(Clone)").Connection;
         Assert.Equal(new[] { ToolType.Engine, ToolType.Bearing, ToolType.JetEngine }, seat.OutgoingConnections.Select(c => c.Connection.Type));
         Assert.All(seat.OutgoingConnections, c => Assert.Equal(Consts.DriverSeatLineColor, c.LineRenderer.material.color));
@@ -69,16 +72,20 @@ public class WiringTests : GameTest {
     }
 
     [Fact]
-    public void OnlyTheHoveredConnectionGrows() {
+    public void OnlyTheHoveredConnectionGrowsUntilTheToolIsLeft() {
         BuildRig();
         Build.Change(ToolType.Connection);
         Play("look " + EnginePoint);
         Transform engine = One<Engine>("Engine(Clone)").GetComponentInChildren<Connection>().transform;
         Transform seat = One<DriverSeat>("DriverSeat(Clone)").Connection.transform;
         Assert.Equal(0.18f, engine.localScale.x, 4);
-        Play("look " + SeatPoint);
+        Play("look " + SeatPoint, "key E");
         Assert.Equal(0.15f, engine.localScale.x, 4);
         Assert.Equal(0.18f, seat.localScale.x, 4);
+        Assert.True(Updater.Showing && Connection.Active);
+        Play("scroll 1");
+        Assert.Equal(0.15f, seat.localScale.x, 4);
+        Assert.False(Updater.Showing || Updater.LineRenderer.gameObject.activeSelf || Connection.Active);
     }
 
     [Fact]
