@@ -180,7 +180,7 @@ public class BuildController : MonoBehaviour {
                     multiBlock = hit.collider.GetComponent<MultiBlockProxy>().MultiBlock;
                 }
                 
-                if (multiBlock.GetComponent<Engine>()) {
+                if (multiBlock.GetComponent<Engine>() || multiBlock.GetComponent<JetEngine>()) {
                     var connection = multiBlock.GetComponentInChildren<Connection>();
                     
                     // Walks backwards because Disconnect may remove entries from this same list.

@@ -124,10 +124,14 @@ public class BuildingTests : GameTest {
         Assert.Contains("sound: delete", output);
         Assert.Single(All<Transform>("Effect(Clone)"));
 
-        output = Play("look " + Down(2.3f, 0.3f), "key R");
+        Wire(SeatPoint, JetPoint);
+        Build.Change(ToolType.Nothing);
+        output = Play("look " + Down(2.3f, 0.3f), "key R", "look " + Down(4.3f, 0.3f), "key R");
         Assert.Empty(All<Engine>("Engine(Clone)"));
+        Assert.Empty(All<JetEngine>("JetEngine(Clone)"));
         Assert.Empty(One<DriverSeat>("DriverSeat(Clone)").Connection.OutgoingConnections);
         Assert.Contains("analytics: driver seat and engine disconnected", output);
+        Assert.Contains("analytics: driver seat and jet engine disconnected", output);
     }
 
     [Fact]
