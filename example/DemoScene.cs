@@ -96,8 +96,9 @@ public static class DemoScene {
     }
 
     /// <summary>
-    /// Blocks one per cell along z; the first has the part's collider and the blocked face, the
-    /// others an extra collider with a MultiBlockProxy.
+    /// Blocks one per cell along z, none with a collider; the part's collider covers the first cell,
+    /// which has the blocked face, and each other cell has a collider with a MultiBlockProxy on an
+    /// object of its own.
     /// </summary>
     private static GameObject MakeMultiBlock(string name, Transform holder, int length, Vector3 blockedNormal) {
         GameObject part = Make(name, holder, Vector3.zero);
@@ -107,8 +108,9 @@ public static class DemoScene {
             GameObject cell = Make("Block", part.transform, new Vector3(0, 0, i * 0.5f));
             multiBlock.Blocks.Add(cell.AddComponent<Block>());
             if (i > 0) {
-                Box(cell, Vector3.zero, Cube);
-                cell.AddComponent<MultiBlockProxy>().MultiBlock = multiBlock;
+                GameObject proxy = Make("Proxy", part.transform, new Vector3(0, 0, i * 0.5f));
+                Box(proxy, Vector3.zero, Cube);
+                proxy.AddComponent<MultiBlockProxy>().MultiBlock = multiBlock;
             }
         }
         if (blockedNormal != Vector3.zero) {

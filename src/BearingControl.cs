@@ -25,6 +25,7 @@ public class BearingControl : IControl {
             return;
         }
         Block block = PreviewUpdater.TargetObject.GetComponent<Block>();
+        Preview.SetActive(false);
         GameObject bearing = Object.Instantiate(Prefab, Preview.transform.position, Preview.transform.rotation, block.transform);
         block.SetBearing(bearing);
     }

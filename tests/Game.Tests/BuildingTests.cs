@@ -49,7 +49,8 @@ public class BuildingTests : GameTest {
     [Fact]
     public void BearingIsPlacedOnAFreeFaceOnly() {
         Place(ToolType.Block, Down(0.1f, 0.1f));
-        Place(ToolType.Bearing, "-2 0.25 0.3 1 0 0");
+        Build.Change(ToolType.Bearing);
+        Play("look -2 0.25 0.3 1 0 0", "look -2 0.25 0.3 0 1 0", "key E", "key E");
         Place(ToolType.Bearing, "-2 0.25 0.3 1 0 0");
         Block block = All<Block>("Block(Clone)")[0];
         Bearing bearing = Assert.Single(All<Bearing>("Disk"), b => b.ParentBlock != null);
@@ -126,9 +127,10 @@ public class BuildingTests : GameTest {
 
         Wire(SeatPoint, JetPoint);
         Build.Change(ToolType.Nothing);
-        output = Play("look " + Down(2.3f, 0.3f), "key R", "look " + Down(4.3f, 0.3f), "key R");
+        output = Play("look " + Down(2.3f, 0.8f), "key R", "look " + Down(4.3f, 0.8f), "key R");
         Assert.Empty(All<Engine>("Engine(Clone)"));
         Assert.Empty(All<JetEngine>("JetEngine(Clone)"));
+        Assert.Single(One<Root>("Ground").Blocks);
         Assert.Empty(One<DriverSeat>("DriverSeat(Clone)").Connection.OutgoingConnections);
         Assert.Contains("analytics: driver seat and engine disconnected", output);
         Assert.Contains("analytics: driver seat and jet engine disconnected", output);
