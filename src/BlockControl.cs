@@ -45,59 +45,12 @@ public class BlockControl : IControl {
             block.IsGrounded = true;
         }
         else if (!targetBlock.IsTherePlaceForNewBearing(blockObject)) {
-            root = MakeJointedRoot(targetBlock, targetBlock.GetBearing(blockObject.transform));
+            root = MultiblockControl.MakeJointedRoot(targetBlock, blockObject);
             blockObject.transform.parent = root.transform;
         }
         root.Put(block);
 
         AudioSource.clip = block.PlaceSound;
         AudioSource.Play();
-    }
-
-    /// <summary>
-    /// A new body at the target root's pose, joined to it as MultiblockControl joins its one: only
-    /// the axis nearest the bearing's forward is free, and the joint is kept under that side.
-    /// </summary>
-    private Root MakeJointedRoot(Block targetBlock, GameObject bearingObject) {
-        GameObject body = new GameObject("object");
-        Root root = body.AddComponent<Root>();
-        body.AddComponent<Rigidbody>();
-        body.transform.position = targetBlock.Root.transform.position;
-        body.transform.rotation = targetBlock.Root.transform.rotation;
-
-        ConfigurableJoint joint = body.AddComponent<ConfigurableJoint>();
-        joint.connectedBody = targetBlock.Root.GetComponent<Rigidbody>();
-        joint.xMotion = joint.yMotion = joint.zMotion = ConfigurableJointMotion.Locked;
-        joint.angularXMotion = joint.angularYMotion = joint.angularZMotion = ConfigurableJointMotion.Locked;
-
-        Vector3 axis = bearingObject.transform.forward;
-        Transform bodyTransform = body.transform;
-        if (Vector3.Dot(axis, bodyTransform.forward) > 0.7f) {
-            joint.angularZMotion = ConfigurableJointMotion.Free;
-            targetBlock.ForwardBearingJoint = joint;
-        } else if (Vector3.Dot(axis, -bodyTransform.forward) > 0.7f) {
-            joint.angularZMotion = ConfigurableJointMotion.Free;
-            targetBlock.BackBearingJoint = joint;
-        } else if (Vector3.Dot(axis, bodyTransform.right) > 0.7f) {
-            joint.angularXMotion = ConfigurableJointMotion.Free;
-            targetBlock.RightBearingJoint = joint;
-        } else if (Vector3.Dot(axis, -bodyTransform.right) > 0.7f) {
-            joint.angularXMotion = ConfigurableJointMotion.Free;
-            targetBlock.LeftBearingJoint = joint;
-        } else if (Vector3.Dot(axis, bodyTransform.up) > 0.7f) {
-            joint.angularYMotion = ConfigurableJointMotion.Free;
-            targetBlock.UpBearingJoint = joint;
-        } else if (Vector3.Dot(axis, -bodyTransform.up) > 0.7f) {
-            joint.angularYMotion = ConfigurableJointMotion.Free;
-            targetBlock.DownBearingJoint = joint;
-        }
-
-        Bearing bearing = bearingObject.GetComponentInChildren<Bearing>();
-        JointDrive drive = bearing.IsControlledByEngine ? Consts.EngineOnDrive
-            : bearing.IsControlledBySeat ? Consts.ControlledBySeatDrive : Consts.EngineNeutralDrive;
-        joint.angularXDrive = drive;
-        joint.angularYZDrive = drive;
-        joint.anchor = bodyTransform.InverseTransformPoint(targetBlock.transform.position);
-        return root;
     }
 }

@@ -55,70 +55,9 @@ public class MultiblockControl : IControl {
 					multiBlock.SetRoot(blockHit.Root);
 				}
                 else {
-					GameObject newRootGameObject = new GameObject("object");
-					Root root = newRootGameObject.AddComponent<Root>();
-					newRootGameObject.AddComponent<Rigidbody>();
-					newRootGameObject.transform.position = blockHit.Root.transform.position;
-					newRootGameObject.transform.rotation = blockHit.Root.transform.rotation;
+					Root root = MakeJointedRoot(blockHit, objectToBeConnected);
 					objectToBeConnected.transform.parent = root.transform;
-
-
 					multiBlock.SetRoot(root);
-
-					ConfigurableJoint joint = newRootGameObject.AddComponent<ConfigurableJoint>();
-					// A null connectedBody ties the joint to the world.
-					if (blockHit.Root.GetComponent<Rigidbody>() != null) {
-						joint.connectedBody = blockHit.Root.GetComponent<Rigidbody>();
-					}
-					else {
-						joint.connectedBody = null;
-					}
-
-					GameObject blockBearingObject = blockHit.GetBearing(objectToBeConnected.transform);
-					
-					joint.angularXMotion = ConfigurableJointMotion.Locked;
-					joint.angularYMotion = ConfigurableJointMotion.Locked;
-					joint.angularZMotion = ConfigurableJointMotion.Locked;
-					// 0.7 is close to cos 45°, so the bearing's facing picks the nearest axis of
-					// the new root. That axis alone is freed, and the joint is stored under the
-					// matching side of the block.
-					if (Vector3.Dot(blockBearingObject.transform.forward, newRootGameObject.transform.forward) > 0.7f) {
-                        joint.angularZMotion = ConfigurableJointMotion.Free;
-						blockHit.ForwardBearingJoint = joint;
-					} else if (Vector3.Dot(blockBearingObject.transform.forward, -newRootGameObject.transform.forward) > 0.7f) {
-                        joint.angularZMotion = ConfigurableJointMotion.Free;
-						blockHit.BackBearingJoint = joint;
-					} else if (Vector3.Dot(blockBearingObject.transform.forward, newRootGameObject.transform.right) > 0.7f) {
-						joint.angularXMotion = ConfigurableJointMotion.Free;
-						blockHit.RightBearingJoint = joint;
-					} else if (Vector3.Dot(blockBearingObject.transform.forward, -newRootGameObject.transform.right) > 0.7f) {
-						joint.angularXMotion = ConfigurableJointMotion.Free;
-						blockHit.LeftBearingJoint = joint;
-					} else if (Vector3.Dot(blockBearingObject.transform.forward, newRootGameObject.transform.up) > 0.7f) {
-                        joint.angularYMotion = ConfigurableJointMotion.Free;
-						blockHit.UpBearingJoint = joint;
-					} else if (Vector3.Dot(blockBearingObject.transform.forward, -newRootGameObject.transform.up) > 0.7f) {
-                        joint.angularYMotion = ConfigurableJointMotion.Free;
-						blockHit.DownBearingJoint = joint;
-					}
-
-					joint.zMotion = joint.yMotion = joint.xMotion = ConfigurableJointMotion.Locked;
-					joint.angularXDrive = Consts.EngineNeutralDrive;
-					joint.angularYZDrive = Consts.EngineNeutralDrive;
-					Bearing bearing = blockBearingObject.GetComponentInChildren<Bearing>();
-					// A new joint copies the drive of a bearing that was wired earlier, so wiring
-					// done before placement still takes effect.
-					if (bearing.IsControlledByEngine) {
-                        joint.angularXDrive =  Consts.EngineOnDrive;
-						joint.angularYZDrive = Consts.EngineOnDrive;
-					}
-					else if (bearing.IsControlledBySeat) {
-						joint.angularXDrive = Consts.ControlledBySeatDrive;
-						joint.angularYZDrive = Consts.ControlledBySeatDrive;
-					}
-                    // The anchor sits at the hit block's centre, in the new root's local space.
-                    Vector3 localAnchor = newRootGameObject.transform.InverseTransformPoint(blockHit.transform.position);
-					joint.anchor = localAnchor;
 				}
             }
 			else if (PreviewUpdater.TargetObject.tag.Equals("Terrain")) {
@@ -127,5 +66,73 @@ public class MultiblockControl : IControl {
 			}
 			multiBlock.Root.Put(multiBlock);
 		}
+	}
+
+	/// <summary>
+	/// A new rigid body root at the pose of the hit block's root, joined to it across the bearing
+	/// that the placed object faces.
+	/// </summary>
+	public static Root MakeJointedRoot(Block blockHit, GameObject objectToBeConnected) {
+		GameObject newRootGameObject = new GameObject("object");
+		Root root = newRootGameObject.AddComponent<Root>();
+		newRootGameObject.AddComponent<Rigidbody>();
+		newRootGameObject.transform.position = blockHit.Root.transform.position;
+		newRootGameObject.transform.rotation = blockHit.Root.transform.rotation;
+
+		ConfigurableJoint joint = newRootGameObject.AddComponent<ConfigurableJoint>();
+		// A null connectedBody ties the joint to the world.
+		if (blockHit.Root.GetComponent<Rigidbody>() != null) {
+			joint.connectedBody = blockHit.Root.GetComponent<Rigidbody>();
+		}
+		else {
+			joint.connectedBody = null;
+		}
+
+		GameObject blockBearingObject = blockHit.GetBearing(objectToBeConnected.transform);
+		
+		joint.angularXMotion = ConfigurableJointMotion.Locked;
+		joint.angularYMotion = ConfigurableJointMotion.Locked;
+		joint.angularZMotion = ConfigurableJointMotion.Locked;
+		// 0.7 is close to cos 45°, so the bearing's facing picks the nearest axis of
+		// the new root. That axis alone is freed, and the joint is stored under the
+		// matching side of the block.
+		if (Vector3.Dot(blockBearingObject.transform.forward, newRootGameObject.transform.forward) > 0.7f) {
+            joint.angularZMotion = ConfigurableJointMotion.Free;
+			blockHit.ForwardBearingJoint = joint;
+		} else if (Vector3.Dot(blockBearingObject.transform.forward, -newRootGameObject.transform.forward) > 0.7f) {
+            joint.angularZMotion = ConfigurableJointMotion.Free;
+			blockHit.BackBearingJoint = joint;
+		} else if (Vector3.Dot(blockBearingObject.transform.forward, newRootGameObject.transform.right) > 0.7f) {
+			joint.angularXMotion = ConfigurableJointMotion.Free;
+			blockHit.RightBearingJoint = joint;
+		} else if (Vector3.Dot(blockBearingObject.transform.forward, -newRootGameObject.transform.right) > 0.7f) {
+			joint.angularXMotion = ConfigurableJointMotion.Free;
+			blockHit.LeftBearingJoint = joint;
+		} else if (Vector3.Dot(blockBearingObject.transform.forward, newRootGameObject.transform.up) > 0.7f) {
+            joint.angularYMotion = ConfigurableJointMotion.Free;
+			blockHit.UpBearingJoint = joint;
+		} else if (Vector3.Dot(blockBearingObject.transform.forward, -newRootGameObject.transform.up) > 0.7f) {
+            joint.angularYMotion = ConfigurableJointMotion.Free;
+			blockHit.DownBearingJoint = joint;
+		}
+
+		joint.zMotion = joint.yMotion = joint.xMotion = ConfigurableJointMotion.Locked;
+		joint.angularXDrive = Consts.EngineNeutralDrive;
+		joint.angularYZDrive = Consts.EngineNeutralDrive;
+		Bearing bearing = blockBearingObject.GetComponentInChildren<Bearing>();
+		// A new joint copies the drive of a bearing that was wired earlier, so wiring
+		// done before placement still takes effect.
+		if (bearing.IsControlledByEngine) {
+            joint.angularXDrive =  Consts.EngineOnDrive;
+			joint.angularYZDrive = Consts.EngineOnDrive;
+		}
+		else if (bearing.IsControlledBySeat) {
+			joint.angularXDrive = Consts.ControlledBySeatDrive;
+			joint.angularYZDrive = Consts.ControlledBySeatDrive;
+		}
+        // The anchor sits at the hit block's centre, in the new root's local space.
+        Vector3 localAnchor = newRootGameObject.transform.InverseTransformPoint(blockHit.transform.position);
+		joint.anchor = localAnchor;
+		return root;
 	}
 }
