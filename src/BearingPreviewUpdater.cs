@@ -7,8 +7,8 @@ public class BearingPreviewUpdater {
     public LayerMask PreviewLayerMask;
 
     /// <summary>
-    /// Shows the bearing preview on a block face within 8 units. The preview stays where it was
-    /// when the ray hits nothing.
+    /// Shows the bearing preview on a block face within 8 units, and hides it when the ray hits
+    /// nothing.
     /// </summary>
     public void FixedUpdate () {
         Vector3 forward = PointOfViewTransform.forward;
@@ -38,6 +38,9 @@ public class BearingPreviewUpdater {
             else {
                 Preview.SetActive(false);
             }
+        }
+        else {
+            Preview.SetActive(false);
         }
     }
 }

@@ -16,7 +16,7 @@ public class WheelPreviewUpdater
 	{
 		Vector3 rayDirection = PointOfViewTransform.forward;
 		RaycastHit hit;
-		// On a miss the preview and TargetObject keep their last values.
+		// On a miss the preview is hidden and TargetObject cleared, as on a hit that is not a block.
 		if (Physics.Raycast(PointOfViewTransform.position, rayDirection, out hit, 8, PreviewLayerMask))
 		{
 			Block block = hit.collider.transform.GetComponent<Block>();
@@ -39,6 +39,11 @@ public class WheelPreviewUpdater
 				Preview.SetActive(false);
 				TargetObject = null;
 			}
+		}
+		else
+		{
+			Preview.SetActive(false);
+			TargetObject = null;
 		}
 	}
 }
