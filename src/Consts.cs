@@ -14,7 +14,7 @@ public static class Consts {
 	public const float BlockMass = 1f;
 	public const float WheelMass = 9f;
 	public const float BigWheelMass = 40f;
-	public const float JetThustMultiplier = 70;
+	public const float JetThrustMultiplier = 70;
 
 	public const string GameLevelName = "Demo 1";
     

@@ -14,7 +14,7 @@ public class JetEngine : MonoBehaviour {
         }
         Rigidbody body = GetComponent<MultiBlock>().Root.GetComponent<Rigidbody>();
         if (body != null) {
-            body.AddForce(transform.forward * CurrentForce * Consts.JetThustMultiplier);
+            body.AddForce(transform.forward * CurrentForce * Consts.JetThrustMultiplier);
         }
     }
 }

@@ -116,7 +116,7 @@ public class DrivingTests : GameTest {
         Play("wait 1");
         JetEngine jet = All<JetEngine>("JetEngine(Clone)")[1];
         Rigidbody body = jet.GetComponent<MultiBlock>().Root.GetComponent<Rigidbody>();
-        Assert.True(body.lastForce == jet.transform.forward * jet.MaxForce * Consts.JetThustMultiplier);
+        Assert.True(body.lastForce == jet.transform.forward * jet.MaxForce * Consts.JetThrustMultiplier);
         Assert.Equal(jet.MaxForce, jet.CurrentForce);
     }
 
