@@ -13,12 +13,12 @@ public class BearingPreviewUpdater {
     public void FixedUpdate () {
         Vector3 forward = PointOfViewTransform.forward;
         RaycastHit hit;
-        if (Physics.Raycast(PointOfViewTransform.position, forward, out hit, 8, PreviewLayerMask)) {
+        if (Physics.Raycast(PointOfViewTransform.position, forward, out hit, Consts.RayLength, PreviewLayerMask)) {
             Block blockHit = hit.collider.transform.GetComponent<Block>();
             if (blockHit != null) {
                 Vector3 snapPosition = hit.collider.transform.position;
-                // 0.5 × 0.5 moves it 0.25 off the block centre, onto the face of a 0.5 cube.
-                Vector3 finalPosition = snapPosition + hit.normal * 0.5f * 0.5f;
+                // Half a block size moves it 0.25 off the block centre, onto the face.
+                Vector3 finalPosition = snapPosition + hit.normal * Consts.BlockSize * 0.5f;
                 Quaternion finalRotation = Quaternion.LookRotation(hit.normal, blockHit.Root.transform.up);
 
                 Preview.transform.position = finalPosition;

@@ -9,7 +9,7 @@ public class BlockPreviewUpdater {
     public void FixedUpdate () {
         Vector3 forward = PointOfViewTransform.forward;
         RaycastHit hit;
-        if (Physics.Raycast(PointOfViewTransform.position, forward, out hit, 8, PreviewLayerMask)) {
+        if (Physics.Raycast(PointOfViewTransform.position, forward, out hit, Consts.RayLength, PreviewLayerMask)) {
             Block blockHit = hit.collider.transform.GetComponent<Block>();
 			if (blockHit == null) {
 				BlockProxy proxy = hit.collider.transform.GetComponent<BlockProxy>();

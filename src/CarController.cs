@@ -43,7 +43,7 @@ public class CarController : MonoBehaviour {
                 var engine = Engines[i];
                 // Throttle rises at 8 units per second up to MaxSpeed; reverse stops at half of
                 // MaxSpeed.
-                engine.CurrentSpeed = Mathf.Min(engine.CurrentSpeed + Time.deltaTime * 4f * 2, engine.MaxSpeed);
+                engine.CurrentSpeed = Mathf.Min(engine.CurrentSpeed + Time.deltaTime * Consts.EngineGasChangeSpeed * 2, engine.MaxSpeed);
             }
             
             for (int i = 0; i < JetEngines.Count; i++) {
@@ -56,7 +56,7 @@ public class CarController : MonoBehaviour {
         else if (_downDown) {
             for (int i = 0; i < Engines.Count; i++) {
                 var engine = Engines[i];
-                engine.CurrentSpeed = Mathf.Max(engine.CurrentSpeed - Time.deltaTime * 4f * 2, -engine.MaxSpeed / 2);
+                engine.CurrentSpeed = Mathf.Max(engine.CurrentSpeed - Time.deltaTime * Consts.EngineGasChangeSpeed * 2, -engine.MaxSpeed / 2);
             }
             for (int i = 0; i < JetEngines.Count; i++) {
                 var jetEngine = JetEngines[i];
@@ -69,18 +69,18 @@ public class CarController : MonoBehaviour {
                 if (engine.CurrentSpeed > 0f) {
                     // When no key is held, speed coasts toward zero at 4 units per second and
                     // never crosses it.
-                    engine.CurrentSpeed = Mathf.Max(engine.CurrentSpeed - Time.deltaTime * 4f, 0f);
+                    engine.CurrentSpeed = Mathf.Max(engine.CurrentSpeed - Time.deltaTime * Consts.EngineGasChangeSpeed, 0f);
                 } else if (engine.CurrentSpeed < 0f) {
-                    engine.CurrentSpeed = Mathf.Min(engine.CurrentSpeed + Time.deltaTime * 4f, 0f);
+                    engine.CurrentSpeed = Mathf.Min(engine.CurrentSpeed + Time.deltaTime * Consts.EngineGasChangeSpeed, 0f);
                 }
             }
         }
 
         if (_leftDown) {
-            DriverSeat.WheelRotation = 30f;
+            DriverSeat.WheelRotation = Consts.SeatRotateAngle;
         }
         else if (_rightDown) {
-            DriverSeat.WheelRotation = -30f;
+            DriverSeat.WheelRotation = -Consts.SeatRotateAngle;
         }
         else {
             DriverSeat.WheelRotation = 0f;

@@ -35,7 +35,7 @@ public class ConnectionToolPreviewUpdater {
         // seat.
         ToggleRotationButton.SetActive(false);
         RaycastHit hit;
-        if (Physics.Raycast(PointOfViewTransform.position, forward, out hit, 8, PreviewLayerMask)) {
+        if (Physics.Raycast(PointOfViewTransform.position, forward, out hit, Consts.RayLength, PreviewLayerMask)) {
             Connection connection = hit.collider.GetComponent<Connection>();
             if (connection) {
                 if (ConnectionHover == connection) {

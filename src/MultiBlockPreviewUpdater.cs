@@ -16,16 +16,16 @@ public class MultiBlockPreviewUpdater
 		RaycastHit hit;
 		// Reach is 8 units; anything outside the layer mask or range hides the preview and clears
 		// TargetObject.
-		if (Physics.Raycast(PointOfViewTransform.position, PointOfViewTransform.forward, out hit, 8, PreviewLayerMask))
+		if (Physics.Raycast(PointOfViewTransform.position, PointOfViewTransform.forward, out hit, Consts.RayLength, PreviewLayerMask))
 		{
 			if (hit.collider.transform.GetComponent<Block>() != null)
 			{
 				Block block = hit.collider.transform.GetComponent<Block>();
 				Vector3 blockPosition = hit.collider.transform.position;
 				
-				// Half a unit along the normal puts the preview in the cell next to a unit block,
-				// e.g. block at (0,0,0) hit on top gives (0,0.5,0).
-				Vector3 previewPosition = blockPosition + hit.normal * 0.5f;
+				// One block size along the normal puts the preview in the next cell, e.g. block at
+				// (0,0,0) hit on top gives (0,0.5,0).
+				Vector3 previewPosition = blockPosition + hit.normal * Consts.BlockSize;
 
 				Quaternion previewRotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
 

@@ -9,7 +9,7 @@ public class WheelControl : IControl
 	public GameObject Preview;
 	public GameObject Prefab;
 	public WheelPreviewUpdater PreviewUpdater;
-	public float Mass = 9;
+	public float Mass = Consts.WheelMass;
 
 	public void OnEnter()
 	{

@@ -17,7 +17,7 @@ public class WheelPreviewUpdater
 		Vector3 rayDirection = PointOfViewTransform.forward;
 		RaycastHit hit;
 		// On a miss the preview is hidden and TargetObject cleared, as on a hit that is not a block.
-		if (Physics.Raycast(PointOfViewTransform.position, rayDirection, out hit, 8, PreviewLayerMask))
+		if (Physics.Raycast(PointOfViewTransform.position, rayDirection, out hit, Consts.RayLength, PreviewLayerMask))
 		{
 			Block block = hit.collider.transform.GetComponent<Block>();
 			if (block != null)
