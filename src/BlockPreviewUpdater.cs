@@ -20,14 +20,14 @@ public class BlockPreviewUpdater {
             if (blockHit != null) {
                 // Moves the hit point 0.05 out along the normal so flooring lands in the empty
                 // cell beside the face, not in the block that was hit.
-                Vector3 pointToPut = hit.point + hit.normal * (1f / 20f);
+                Vector3 pointToPut = hit.point + hit.normal * 0.05f;
                 Vector3 localPosition = blockHit.Root.transform.InverseTransformPoint(pointToPut);
 
                 // Snaps to the centre of a 0.5 grid in root space: x = 0.3 gives floor(0.6)/2 +
                 // 0.25 = 0.25.
-                Vector3 lp = new Vector3(Mathf.Floor(localPosition.x * 2f) / 2f + 1f / 4f, 
-                    Mathf.Floor(localPosition.y * 2f) / 2f + 1f / 4f, 
-                    Mathf.Floor(localPosition.z * 2f) / 2f + 1f / 4f);
+                Vector3 lp = new Vector3(Mathf.Floor(localPosition.x * 2f) / 2f + 0.25f, 
+                    Mathf.Floor(localPosition.y * 2f) / 2f + 0.25f, 
+                    Mathf.Floor(localPosition.z * 2f) / 2f + 0.25f);
 
                 pointToPut = blockHit.Root.transform.TransformPoint(lp);
                 Preview.transform.position = pointToPut;
@@ -38,12 +38,12 @@ public class BlockPreviewUpdater {
             }
             else if (hit.collider.tag.Equals("Terrain")) {
                 Transform parent = hit.collider.GetComponent<TerrainRootProxy>().Root.transform;
-                Vector3 pointToPut = hit.point + hit.normal * (1f / 20f);
+                Vector3 pointToPut = hit.point + hit.normal * 0.05f;
                 Vector3 localPosition = parent.InverseTransformPoint(pointToPut);
 
-                Vector3 lp = new Vector3(Mathf.Floor(localPosition.x * 2f) / 2f + 1f / 4f,
-                    Mathf.Floor(localPosition.y * 2f) / 2f + 1f / 4f,
-                    Mathf.Floor(localPosition.z * 2f) / 2f + 1f / 4f);
+                Vector3 lp = new Vector3(Mathf.Floor(localPosition.x * 2f) / 2f + 0.25f,
+                    Mathf.Floor(localPosition.y * 2f) / 2f + 0.25f,
+                    Mathf.Floor(localPosition.z * 2f) / 2f + 0.25f);
 
 
                 pointToPut = parent.TransformPoint(lp);
@@ -59,13 +59,13 @@ public class BlockPreviewUpdater {
 					multiBlock = hit.collider.transform.GetComponent<MultiBlockProxy>().MultiBlock;
 					Debug.Log("multiblockproxy");
                 }
-				Vector3 pointToPut = hit.point + hit.normal * (1f / 20f);
+				Vector3 pointToPut = hit.point + hit.normal * 0.05f;
 				Vector3 localPosition = multiBlock.transform.InverseTransformPoint(pointToPut);
 
 				// Multi-blocks use a grid shifted by a quarter: x = 0.3 gives floor(1.1)/2 = 0.5.
-				Vector3 lp = new Vector3(Mathf.Floor((localPosition.x + 1f / 4f) * 2f) / 2f,
-					Mathf.Floor((localPosition.y + 1f / 4f) * 2f) / 2f,
-					Mathf.Floor((localPosition.z + 1f / 4f) * 2f) / 2f);
+				Vector3 lp = new Vector3(Mathf.Floor((localPosition.x + 0.25f) * 2f) / 2f,
+					Mathf.Floor((localPosition.y + 0.25f) * 2f) / 2f,
+					Mathf.Floor((localPosition.z + 0.25f) * 2f) / 2f);
 				pointToPut = multiBlock.transform.TransformPoint(lp);
 
 				Preview.transform.position = pointToPut;

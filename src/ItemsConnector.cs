@@ -63,11 +63,10 @@ public class ItemsConnector {
     /// second has no entry and returns false.
     /// </summary>
     public bool CanConnect(Connection conA, Connection conB) {
-        bool canConnect = ConnectHandlers.ContainsKey(new ConnectionTypeCombination {
+        return ConnectHandlers.ContainsKey(new ConnectionTypeCombination {
             conAType = conA.Type,
                 conBType = conB.Type
         });
-        return canConnect;
     }
 
     /// <summary>
@@ -149,7 +148,6 @@ public class ItemsConnector {
             return;
         }
 
-        Block block = bearing.ParentBlock;
         Engine engine = conEngine.MainObject.GetComponent<Engine>();
 
         engine.Bearings.Add(bearing);
@@ -195,7 +193,6 @@ public class ItemsConnector {
     private void ConnectDriverSeatAndEngine(Connection conA, Connection conB) {
         Connection conDriverSeat = conA.Type == ToolType.DriverSeat ? conA : conB;
         Connection conEngine = conA.Type == ToolType.Engine ? conA : conB;
-        DriverSeat driverSeat = conDriverSeat.MainObject.GetComponent<DriverSeat>();
         Engine engine = conEngine.MainObject.GetComponent<Engine>();
         
         engine.IsInputConnected = true;
@@ -208,7 +205,6 @@ public class ItemsConnector {
     private void DisconnectDriverSeatAndEngine(Connection conA, Connection conB) {
         Connection conDriverSeat = conA.Type == ToolType.DriverSeat ? conA : conB;
         Connection conEngine = conA.Type == ToolType.Engine ? conA : conB;
-        DriverSeat driverSeat = conDriverSeat.MainObject.GetComponent<DriverSeat>();
         Engine engine = conEngine.MainObject.GetComponent<Engine>();
 
         engine.IsInputConnected = false;
@@ -220,7 +216,6 @@ public class ItemsConnector {
     private void ConnectDriverSeatAndJetEngine(Connection conA, Connection conB) {
         Connection conDriverSeat = conA.Type == ToolType.DriverSeat ? conA : conB;
         Connection conEngine = conA.Type == ToolType.JetEngine ? conA : conB;
-        DriverSeat driverSeat = conDriverSeat.MainObject.GetComponent<DriverSeat>();
         JetEngine engine = conEngine.MainObject.GetComponent<JetEngine>();
         
         engine.IsInputConnected = true;
@@ -232,7 +227,6 @@ public class ItemsConnector {
     private void DisconnectDriverSeatAndJetEngine(Connection conA, Connection conB) {
         Connection conDriverSeat = conA.Type == ToolType.DriverSeat ? conA : conB;
         Connection conEngine = conA.Type == ToolType.JetEngine ? conA : conB;
-        DriverSeat driverSeat = conDriverSeat.MainObject.GetComponent<DriverSeat>();
         JetEngine engine = conEngine.MainObject.GetComponent<JetEngine>();
 
         engine.IsInputConnected = false;

@@ -124,9 +124,6 @@ public class MultiBlockPreviewUpdater
 				Vector3 newLocalHitPosition = new Vector3(Mathf.Floor((localHitPosition.x + 0.25f) * 2) / 2.0f, Mathf.Floor((localHitPosition.y + 0.25f) * 2) / 2.0f, Mathf.Floor((localHitPosition.z + 0.25f) * 2) / 2.0f);
 				hitPosition = multiBlock.transform.TransformPoint(newLocalHitPosition);
 
-				Vector3 blockPosition = hitPosition;
-				Vector3 previewPosition = blockPosition;
-
 				Quaternion previewRotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
 
 				Preview.transform.rotation = previewRotation;
@@ -192,7 +189,7 @@ public class MultiBlockPreviewUpdater
 
 				Preview.transform.rotation = Quaternion.LookRotation(previewDirection, hit.normal);
 
-				Preview.transform.position = previewPosition;
+				Preview.transform.position = hitPosition;
 				Preview.SetActive(true);
 
 				// Only a block of the multi-block matching the hit point and normal can be a
@@ -212,14 +209,11 @@ public class MultiBlockPreviewUpdater
 				Transform root = hit.collider.GetComponent<TerrainRootProxy>().Root.transform;
 
 				Vector3 hitPosition = hit.point + Vector3.up * 0.05f;
-				Vector3 localHitPosition = root.transform.InverseTransformPoint(hitPosition);
+				Vector3 localHitPosition = root.InverseTransformPoint(hitPosition);
 				// Terrain snaps to half-unit cells offset by a quarter, e.g. 0.7 gives
 				// floor(1.4)/2 + 0.25 = 0.75, so previews sit in cell centres.
 				Vector3 newLocalHitPosition = new Vector3(Mathf.Floor(localHitPosition.x * 2) / 2.0f + 0.25f, Mathf.Floor(localHitPosition.y * 2) / 2.0f + 0.25f, Mathf.Floor(localHitPosition.z * 2) / 2.0f + 0.25f);
-				hitPosition = root.transform.TransformPoint(newLocalHitPosition);
-
-				Vector3 blockPosition = hitPosition;
-				Vector3 previewPosition = blockPosition;
+				hitPosition = root.TransformPoint(newLocalHitPosition);
 
 				// The terrain preview always stands upright in world space, whatever the surface
 				// slope.
@@ -229,7 +223,7 @@ public class MultiBlockPreviewUpdater
 				Vector3 previewDirection = Preview.transform.forward;
 				Vector3 blockUp = root.up;
 				Vector3 blockRight = root.right;
-				Vector3 blockForward = root.forward; ;
+				Vector3 blockForward = root.forward;
 				Vector3 up = Vector3.up;
 				Vector3 right = new Vector3(up.x, -up.z, up.y);
 				Vector3 forward = new Vector3(-up.y, up.x, up.z);
@@ -285,7 +279,7 @@ public class MultiBlockPreviewUpdater
 
 				Preview.transform.rotation = Quaternion.LookRotation(previewDirection, Vector3.up);
 
-				Preview.transform.position = previewPosition;
+				Preview.transform.position = hitPosition;
 				Preview.SetActive(true);
 
 				TargetObject = hit.collider.transform;
@@ -311,8 +305,7 @@ public class MultiBlockPreviewUpdater
 		matrix.SetColumn(0, right);
 		matrix.SetColumn(1, up);
 		matrix.SetColumn(2, forward);
-		Vector3 newBaseDirection = matrix.inverse * v;
-		return newBaseDirection;
+		return matrix.inverse * v;
 	}
 
 	Vector3 NewBaseDirection(Vector3 v, Vector3 right, Vector3 up, Vector3 forward)
@@ -321,7 +314,6 @@ public class MultiBlockPreviewUpdater
 		matrix.SetColumn(0, right);
 		matrix.SetColumn(1, up);
 		matrix.SetColumn(2, forward);
-		Vector3 newBaseDirection = matrix * v;
-		return newBaseDirection;
+		return matrix * v;
 	}
 }

@@ -58,8 +58,6 @@ public class QuickAccessPanel : MonoBehaviour
 	{
 		SelectedIndex = index;
 		UpdateSelection();
-		int itemIndex = QuickAccess.Items[index];
-		UpdateSelection();
 	}
 
 	void UpdateSelection()
