@@ -65,20 +65,20 @@ public class WheelControl : IControl
 				{
 					// A separate rigidbody with its own Root, made at the root's pose, holds the
 					// wheel so the joint can spin it apart from the vehicle.
-					GameObject bearing = new GameObject("object");
-					Root bearingRoot = bearing.AddComponent<Root>();
+					GameObject newRootGameObject = new GameObject("object");
+					Root bearingRoot = newRootGameObject.AddComponent<Root>();
 
 					//Setting rigidbody
-					Rigidbody r = bearing.AddComponent<Rigidbody>();
+					Rigidbody r = newRootGameObject.AddComponent<Rigidbody>();
 					r.mass = Mass;
 
-					bearing.transform.position = block.Root.transform.position;
-					bearing.transform.rotation = block.Root.transform.rotation;
+					newRootGameObject.transform.position = block.Root.transform.position;
+					newRootGameObject.transform.rotation = block.Root.transform.rotation;
 
 					wheel.transform.parent = bearingRoot.transform;
 
 					//Joint setup
-					ConfigurableJoint j = bearing.AddComponent<ConfigurableJoint>();
+					ConfigurableJoint j = newRootGameObject.AddComponent<ConfigurableJoint>();
 
 					if (block.Root.GetComponent<Rigidbody>() != null)
 					{
@@ -90,7 +90,7 @@ public class WheelControl : IControl
 						j.connectedBody = null;
 					}
 
-					GameObject rotatedObject = block.GetBearing(wheel.transform);
+					GameObject blockBearingObject = block.GetBearing(wheel.transform);
 
 					j.angularXMotion = ConfigurableJointMotion.Locked;
 					j.angularYMotion = ConfigurableJointMotion.Locked;
@@ -99,32 +99,32 @@ public class WheelControl : IControl
 					// Only the joint axis nearest the bearing's forward (dot above 0.7, about 45
 					// degrees) is freed and stored in the matching block slot; if none matches,
 					// all stay locked.
-					if (Vector3.Dot(rotatedObject.transform.forward, bearing.transform.forward) > 0.7f)
+					if (Vector3.Dot(blockBearingObject.transform.forward, newRootGameObject.transform.forward) > 0.7f)
 					{
 						j.angularZMotion = ConfigurableJointMotion.Free;
 						block.ForwardBearingJoint = j;
 					}
-					else if (Vector3.Dot(rotatedObject.transform.forward, -bearing.transform.forward) > 0.7f)
+					else if (Vector3.Dot(blockBearingObject.transform.forward, -newRootGameObject.transform.forward) > 0.7f)
 					{
 						j.angularZMotion = ConfigurableJointMotion.Free;
 						block.BackBearingJoint = j;
 					}
-					else if (Vector3.Dot(rotatedObject.transform.forward, bearing.transform.right) > 0.7f)
+					else if (Vector3.Dot(blockBearingObject.transform.forward, newRootGameObject.transform.right) > 0.7f)
 					{
 						j.angularXMotion = ConfigurableJointMotion.Free;
 						block.RightBearingJoint = j;
 					}
-					else if (Vector3.Dot(rotatedObject.transform.forward, -bearing.transform.right) > 0.7f)
+					else if (Vector3.Dot(blockBearingObject.transform.forward, -newRootGameObject.transform.right) > 0.7f)
 					{
 						j.angularXMotion = ConfigurableJointMotion.Free;
 						block.LeftBearingJoint = j;
 					}
-					else if (Vector3.Dot(rotatedObject.transform.forward, bearing.transform.up) > 0.7f)
+					else if (Vector3.Dot(blockBearingObject.transform.forward, newRootGameObject.transform.up) > 0.7f)
 					{
 						j.angularYMotion = ConfigurableJointMotion.Free;
 						block.UpBearingJoint = j;
 					}
-					else if (Vector3.Dot(rotatedObject.transform.forward, -bearing.transform.up) > 0.7f)
+					else if (Vector3.Dot(blockBearingObject.transform.forward, -newRootGameObject.transform.up) > 0.7f)
 					{
 						j.angularYMotion = ConfigurableJointMotion.Free;
 						block.DownBearingJoint = j;
@@ -137,7 +137,7 @@ public class WheelControl : IControl
 					j.angularXDrive = Consts.EngineNeutralDrive;
 					j.angularYZDrive = Consts.EngineNeutralDrive;
 
-					Bearing bearingScript = rotatedObject.GetComponentInChildren<Bearing>();
+					Bearing bearingScript = blockBearingObject.GetComponentInChildren<Bearing>();
 
 					if (bearingScript.IsControlledByEngine)
 					{
@@ -150,9 +150,9 @@ public class WheelControl : IControl
 						j.angularYZDrive = Consts.ControlledBySeatDrive;
 					}
 
-					// Anchor at the block's centre in the bearing's local space, so the wheel
+					// Anchor at the block's centre in the new body's local space, so the wheel
 					// turns about the block it is mounted on.
-					Vector3 anchor = bearing.transform.InverseTransformPoint(block.transform.position);
+					Vector3 anchor = newRootGameObject.transform.InverseTransformPoint(block.transform.position);
 					j.anchor = anchor;
 				}
 			}
